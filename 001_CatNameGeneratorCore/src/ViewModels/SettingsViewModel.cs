@@ -1,0 +1,68 @@
+using CatNameGenerator.Model;
+using Microsoft.Extensions.Logging;
+using MvvmCross.Commands;
+using MvvmCross.Navigation;
+
+namespace CatNameGenerator.Core.ViewModels
+{
+    public class SettingsViewModel : BaseViewModel
+    {
+        private IMvxAsyncCommand<SettingsModel> _selectSettingCommand;
+        private List<SettingsModel> _settings;
+
+        public SettingsViewModel(ILoggerFactory logProvider, IMvxNavigationService navigationService)
+            : base(logProvider, navigationService)
+        {
+        }
+
+        #region Public
+
+        public IMvxAsyncCommand<SettingsModel> SelectSettingCommand => _selectSettingCommand ?? (_selectSettingCommand = new MvxAsyncCommand<SettingsModel>(async (SettingsModel menuItem) =>
+        {
+            logger.LogTrace(TAG + ".SelectSettingCommand", menuItem.Setting.ToString());
+
+            switch (menuItem.Setting)
+            {
+                case Setting.Market:
+                    helperService.ShowMarket();
+                    break;
+
+                case Setting.PrivacyPolicy:
+                    await NavigationService.Navigate<BrowserViewModel>();
+                    break;
+
+                case Setting.Info:
+                    ShowPopup(LanguageKey.AppName, "\r\n" + GetTranslation(LanguageKey.Version) + ": " + helperService.VersionName, "OK", () => { });
+                    break;
+
+                case Setting.ContactUs:
+                    helperService.SendMail("support@mail.example", "CAT NAME GENERATOR");
+                    break;
+            }
+            return;
+        }));
+
+        #endregion
+
+        #region Properties
+
+        public List<SettingsModel> Settings
+        {
+            get
+            {
+                if (_settings == null)
+                {
+                    _settings = new List<SettingsModel>()
+                {
+                    new SettingsModel(GetTranslation(LanguageKey.PrivacyPolicy), "ic_lock", Setting.PrivacyPolicy),
+                    new SettingsModel(GetTranslation(LanguageKey.Info), "ic_info", Setting.Info),
+                    new SettingsModel(GetTranslation(LanguageKey.ContactUs), "ic_envelope", Setting.ContactUs)
+                };
+                }
+                return _settings;
+            }
+        }
+
+        #endregion
+    }
+}

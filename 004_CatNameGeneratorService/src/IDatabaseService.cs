@@ -1,0 +1,9 @@
+using SQLite;
+
+namespace CatNameGenerator.Service
+{
+    public interface IDatabaseService
+    {
+        SQLiteAsyncConnection Connection { get; }
+    }
+}
