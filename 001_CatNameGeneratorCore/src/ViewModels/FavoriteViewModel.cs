@@ -37,10 +37,10 @@ namespace CatNameGenerator.Core.ViewModels
 
             defaultSortOptions = new List<RadioModel>
             {
-                new RadioModel(GetTranslation(LanguageKey.title_sort_alphabetical), (int)SortType.Alphabetical, SettingsService.SelectedSortType == SortType.Alphabetical),
-                new RadioModel(GetTranslation(LanguageKey.title_sort_alphabetical_reverse), (int)SortType.AlphabeticalReverse, SettingsService.SelectedSortType == SortType.AlphabeticalReverse),
-                new RadioModel(GetTranslation(LanguageKey.title_sort_oldest), (int)SortType.Oldest, SettingsService.SelectedSortType == SortType.Oldest),
-                new RadioModel(GetTranslation(LanguageKey.title_sort_newest), (int)SortType.Newest, SettingsService.SelectedSortType == SortType.Newest)
+                new RadioModel(GetTranslation(LanguageKey.NameAsc), (int)SortType.NameAsc, SettingsService.SelectedSortType == SortType.NameAsc),
+                new RadioModel(GetTranslation(LanguageKey.NameDesc), (int)SortType.NameDesc, SettingsService.SelectedSortType == SortType.NameDesc),
+                new RadioModel(GetTranslation(LanguageKey.DateAsc), (int)SortType.DateAsc, SettingsService.SelectedSortType == SortType.DateAsc),
+                new RadioModel(GetTranslation(LanguageKey.DateDesc), (int)SortType.DateDesc, SettingsService.SelectedSortType == SortType.DateDesc)
             };
             sortOptions = defaultSortOptions;
         }
@@ -64,7 +64,7 @@ namespace CatNameGenerator.Core.ViewModels
 
                 if (message.Sender is FavoriteModel favoriteItem && helperService.CopyText(favoriteItem.Name))
                 {
-                    ShowToast(LanguageKey.msg_name_copied);
+                    ShowToast(LanguageKey.NameCopiedToClipboard);
                 }
             }, MvxReference.Strong);
 
@@ -166,7 +166,7 @@ namespace CatNameGenerator.Core.ViewModels
             }
             else
             {
-                ShowToast(LanguageKey.msg_general_error);
+                ShowToast(LanguageKey.Error);
             }
         }
 
@@ -174,7 +174,7 @@ namespace CatNameGenerator.Core.ViewModels
         {
             logger.LogTrace(TAG + ".ShowSortOptions");
 
-            popupService.ShowRadioGroupPopup(GetTranslation(LanguageKey.title_sort),
+            popupService.ShowRadioGroupPopup(GetTranslation(LanguageKey.Sorting),
                                              sortOptions,
                                              () =>
                                              {
@@ -193,19 +193,19 @@ namespace CatNameGenerator.Core.ViewModels
 
             switch (SettingsService.SelectedSortType)
             {
-                case SortType.Alphabetical:
+                case SortType.NameAsc:
                     Favorites = new MvxObservableCollection<FavoriteModel>(favorites.OrderBy(x => Helper.Alphabet.IndexOf(x.Name[0].ToString())));
                     return;
 
-                case SortType.AlphabeticalReverse:
+                case SortType.NameDesc:
                     Favorites = new MvxObservableCollection<FavoriteModel>(favorites.OrderByDescending(x => Helper.Alphabet.IndexOf(x.Name[0].ToString())));
                     return;
 
-                case SortType.Oldest:
+                case SortType.DateAsc:
                     Favorites = new MvxObservableCollection<FavoriteModel>(favorites.OrderBy(x => x.Entity.Date));
                     return;
 
-                case SortType.Newest:
+                case SortType.DateDesc:
                     Favorites = new MvxObservableCollection<FavoriteModel>(favorites.OrderByDescending(x => x.Entity.Date));
                     return;
             }
@@ -277,11 +277,11 @@ namespace CatNameGenerator.Core.ViewModels
                         IsAddOrEditPanelVisible = false;
                         messenger.Publish(new AddFavoriteMessage(this, entity));
 
-                        ShowToast(LanguageKey.msg_name_added);
+                        ShowToast(LanguageKey.NameHasBeenAdded);
                     }
                     else
                     {
-                        ShowToast(LanguageKey.msg_general_error);
+                        ShowToast(LanguageKey.Error);
                     }
                 }
                 else
@@ -296,11 +296,11 @@ namespace CatNameGenerator.Core.ViewModels
                         IsAddOrEditPanelVisible = false;
                         InitData();
 
-                        ShowToast(LanguageKey.msg_name_updated);
+                        ShowToast(LanguageKey.NameHasBeenUpdated);
                     }
                     else
                     {
-                        ShowToast(LanguageKey.msg_general_error);
+                        ShowToast(LanguageKey.Error);
                     }
                 }
             }
@@ -345,7 +345,7 @@ namespace CatNameGenerator.Core.ViewModels
             {
                 if (_selectedGender == null)
                 {
-                    _selectedGender = new RadioModel(GetTranslation(LanguageKey.title_male), (int)Gender.Male, true);
+                    _selectedGender = new RadioModel(GetTranslation(LanguageKey.Male), (int)Gender.Male, true);
                 }
 
                 return _selectedGender;
@@ -370,8 +370,8 @@ namespace CatNameGenerator.Core.ViewModels
                 {
                     _genders = new MvxObservableCollection<RadioModel>
                     {
-                        new RadioModel(GetTranslation(LanguageKey.title_male), (int)Gender.Male, SelectedGender.Value == (int)Gender.Male),
-                        new RadioModel(GetTranslation(LanguageKey.title_female), (int)Gender.Female, SelectedGender.Value == (int)Gender.Female)
+                        new RadioModel(GetTranslation(LanguageKey.Male), (int)Gender.Male, SelectedGender.Value == (int)Gender.Male),
+                        new RadioModel(GetTranslation(LanguageKey.Female), (int)Gender.Female, SelectedGender.Value == (int)Gender.Female)
                     };
                 }
 

@@ -216,7 +216,7 @@ namespace CatNameGenerator.Core.ViewModels
 
                             if (Result is null)
                             {
-                                ShowToast(LanguageKey.AllNamesListed);
+                                ShowToast(LanguageKey.NoMoreNames);
                                 break;
                             }
 
@@ -237,7 +237,7 @@ namespace CatNameGenerator.Core.ViewModels
 
                         case "CopyCommand":
                             if (helperService.CopyText(Result.Name))
-                                ShowToast(LanguageKey.NameCopied);
+                                ShowToast(LanguageKey.NameCopiedToClipboard);
                             break;
 
                         case "FavoriteCommand":
@@ -252,11 +252,11 @@ namespace CatNameGenerator.Core.ViewModels
                                     if (await _favoriteRepository.Delete(favorite.Id))
                                     {
                                         messenger.Publish(new RemoveFavoriteMessage(this, favorite, false));
-                                        ShowToast(LanguageKey.FavoriteDeleted);
+                                        ShowToast(LanguageKey.DeletedFromFavorites);
                                         break;
                                     }
 
-                                    ShowToast(LanguageKey.AnUnexpectedErrorOccurred);
+                                    ShowToast(LanguageKey.Error);
                                     break;
                                 }
 
@@ -266,13 +266,13 @@ namespace CatNameGenerator.Core.ViewModels
                                 if (await _favoriteRepository.Add(favorite))
                                 {
                                     messenger.Publish(new AddFavoriteMessage(this, favorite));
-                                    ShowToast(LanguageKey.FavoriteAdded);
+                                    ShowToast(LanguageKey.AddedToFavorites);
                                 }
                             }
                             catch (Exception ex)
                             {
                                 logger.LogError(ex, "");
-                                ShowToast(LanguageKey.AnUnexpectedErrorOccurred);
+                                ShowToast(LanguageKey.Error);
                             }
                             break;
                     }

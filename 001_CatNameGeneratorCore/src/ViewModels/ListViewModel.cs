@@ -59,11 +59,11 @@ namespace CatNameGenerator.Core.ViewModels
                         if (await _favoriteRepository.Delete(entity.Id))
                         {
                             messenger.Publish(new RemoveFavoriteMessage(this, entity));
-                            ShowToast(LanguageKey.RemovedFromFavorites);
+                            ShowToast(LanguageKey.DeletedFromFavorites);
                         }
                         else
                         {
-                            ShowToast(LanguageKey.ErrorOccurred);
+                            ShowToast(LanguageKey.Error);
                         }
                     }
                     else
@@ -77,7 +77,7 @@ namespace CatNameGenerator.Core.ViewModels
                         }
                         else
                         {
-                            ShowToast(LanguageKey.ErrorOccurred);
+                            ShowToast(LanguageKey.Error);
                         }
                     }
 
@@ -85,7 +85,7 @@ namespace CatNameGenerator.Core.ViewModels
                 catch (Exception ex)
                 {
                     logger.LogError(ex, "");
-                    ShowToast(LanguageKey.ErrorOccurred);
+                    ShowToast(LanguageKey.Error);
                 }
             });
 
@@ -97,7 +97,7 @@ namespace CatNameGenerator.Core.ViewModels
                     var result = helperService.CopyText(model.Name);
                     if (result)
                     {
-                        ShowToast(LanguageKey.CopiedToClipboard);
+                        ShowToast(LanguageKey.NameCopiedToClipboard);
                     }
                 }
                 return;

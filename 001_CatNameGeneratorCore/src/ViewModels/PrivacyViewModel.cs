@@ -36,7 +36,7 @@ namespace CatNameGenerator.Core.ViewModels
 
             if (!IsPrivacyPolicyConfirmed)
             {
-                ShowToast(LanguageKey.ConfirmThePrivacyPolicy);
+                ShowToast(LanguageKey.ApproveThePrivacyPolicyToContinue);
                 return;
             }
 

@@ -23,7 +23,7 @@ namespace CatNameGenerator.Core.ViewModels
 
             switch (menuItem.Setting)
             {
-                case Setting.Market:
+                case Setting.RateApp:
                     helperService.ShowMarket();
                     break;
 
@@ -31,11 +31,11 @@ namespace CatNameGenerator.Core.ViewModels
                     await NavigationService.Navigate<BrowserViewModel>();
                     break;
 
-                case Setting.Info:
+                case Setting.About:
                     ShowPopup(LanguageKey.AppName, "\r\n" + GetTranslation(LanguageKey.Version) + ": " + helperService.VersionName, "OK", () => { });
                     break;
 
-                case Setting.ContactUs:
+                case Setting.Contact:
                     helperService.SendMail("support@mail.example", "CAT NAME GENERATOR");
                     break;
             }
@@ -55,8 +55,8 @@ namespace CatNameGenerator.Core.ViewModels
                     _settings = new List<SettingsModel>()
                 {
                     new SettingsModel(GetTranslation(LanguageKey.PrivacyPolicy), "ic_lock", Setting.PrivacyPolicy),
-                    new SettingsModel(GetTranslation(LanguageKey.Info), "ic_info", Setting.Info),
-                    new SettingsModel(GetTranslation(LanguageKey.ContactUs), "ic_envelope", Setting.ContactUs)
+                    new SettingsModel(GetTranslation(LanguageKey.About), "ic_info", Setting.About),
+                    new SettingsModel(GetTranslation(LanguageKey.Contact), "ic_envelope", Setting.Contact)
                 };
                 }
                 return _settings;

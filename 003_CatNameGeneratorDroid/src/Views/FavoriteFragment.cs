@@ -45,9 +45,9 @@ namespace CatNameGenerator.Droid.Views
         {
             var view = base.OnCreateView(inflater, container, savedInstanceState);
 
-            chipGroup.AddView(GetChip(ViewModel.GetTranslation(Model.LanguageKey.GENDER_MALE), "male"));
+            chipGroup.AddView(GetChip(ViewModel.GetTranslation(Model.LanguageKey.Male), "male"));
 
-            chipGroup.AddView(GetChip(ViewModel.GetTranslation(Model.LanguageKey.GENDER_FEMALE), "female"));
+            chipGroup.AddView(GetChip(ViewModel.GetTranslation(Model.LanguageKey.Female), "female"));
 
             OptimizeRecyclerView(recyclerView);
 
@@ -165,9 +165,9 @@ namespace CatNameGenerator.Droid.Views
             Activity.RunOnUiThread(() =>
             {
                 ViewModel.ShowSnackbar(MainActivity.Instance.coordinatorLayout,
-                    $"{ViewModel.GetTranslation(Model.LanguageKey.FAVORITE_DELETED)}: {name}",
+                    $"{ViewModel.GetTranslation(Model.LanguageKey.Deleted)}: {name}",
                     (int)TimeSpan.FromSeconds(10).TotalMilliseconds,
-                    ViewModel.GetTranslation(Model.LanguageKey.UNDO),
+                    ViewModel.GetTranslation(Model.LanguageKey.Undo),
                     new Action(async () =>
                     {
                         await ViewModel.RestoreDeletedName();

@@ -36,7 +36,7 @@ namespace CatNameGenerator.Droid.Views
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             var view = base.OnCreateView(inflater, container, savedInstanceState);
-            (Activity as MainActivity).SetToolbar(ViewModel.GetTranslation(Model.LanguageKey.GENERATOR));
+            (Activity as MainActivity).SetToolbar(ViewModel.GetTranslation(Model.LanguageKey.Random));
 
             backImageView.Touch += BackImageView_Click;
             drawImageView.Touch += DrawImageView_Click;

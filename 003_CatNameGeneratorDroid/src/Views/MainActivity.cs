@@ -95,7 +95,7 @@ namespace CatNameGenerator.Droid.Views
             switch (position)
             {
                 case 0:
-                    SetToolbar(ViewModel.GetTranslation(LanguageKey.GET_STARTED), false, default(Color));
+                    SetToolbar(ViewModel.GetTranslation(LanguageKey.Random), false, default(Color));
                     break;
                 case 1:
                     SetToolbar("A - Z", false, default(Color));
@@ -106,7 +106,7 @@ namespace CatNameGenerator.Droid.Views
                     }
                     break;
                 case 2:
-                    SetToolbar(ViewModel.GetTranslation(LanguageKey.FAVORITES), false, default(Color));
+                    SetToolbar(ViewModel.GetTranslation(LanguageKey.Favorite), false, default(Color));
                     if (FavoriteFragment.Instance.recyclerView.Visibility != Android.Views.ViewStates.Visible)
                     {
                         FavoriteFragment.Instance.recyclerView.Visibility = Android.Views.ViewStates.Visible;
@@ -114,7 +114,7 @@ namespace CatNameGenerator.Droid.Views
                     }
                     break;
                 case 3:
-                    SetToolbar(ViewModel.GetTranslation(LanguageKey.SETTINGS), false, default(Color));
+                    SetToolbar(ViewModel.GetTranslation(LanguageKey.Settings), false, default(Color));
                     if (SettingsFragment.Instance.recyclerView.Visibility != Android.Views.ViewStates.Visible)
                     {
                         SettingsFragment.Instance.recyclerView.Visibility = Android.Views.ViewStates.Visible;
