@@ -40,3 +40,34 @@ namespace Android.Gms.Ads.Hack
 		}
 	}
 }
+
+namespace Android.Gms.Ads.Hack
+{
+	public abstract class FixedInterstitialAdLoadCallback : global::Android.Gms.Ads.Interstitial.InterstitialAdLoadCallback
+	{
+		static Delegate cb_onAdLoaded;
+
+		protected FixedInterstitialAdLoadCallback()
+		{
+		}
+
+		[global::Android.Runtime.Register("onAdLoaded", "(Lcom/google/android/gms/ads/interstitial/InterstitialAd;)V", "GetOnAdLoadedHandler")]
+		public virtual unsafe void OnAdLoaded(global::Android.Gms.Ads.Interstitial.InterstitialAd? interstitialAd)
+		{
+		}
+
+		static Delegate GetOnAdLoadedHandler()
+		{
+			if (cb_onAdLoaded == null)
+				cb_onAdLoaded = JNINativeWrapper.CreateDelegate((Action<IntPtr, IntPtr, IntPtr>)n_onAdLoaded);
+			return cb_onAdLoaded;
+		}
+
+		static void n_onAdLoaded(IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			var callback = global::Java.Lang.Object.GetObject<FixedInterstitialAdLoadCallback>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			var interstitialAd = global::Java.Lang.Object.GetObject<global::Android.Gms.Ads.Interstitial.InterstitialAd>(native_p0, JniHandleOwnership.DoNotTransfer);
+			callback.OnAdLoaded(interstitialAd);
+		}
+	}
+}

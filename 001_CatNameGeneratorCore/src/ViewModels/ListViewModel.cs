@@ -176,7 +176,7 @@ namespace CatNameGenerator.Core.ViewModels
             logger.LogTrace(TAG + ".UpdateGender", gender.ToString());
             SelectedGender = gender;
             SetData(true);
-            UpdateChipsEvent?.Invoke(this, Helper.Alphabet.Where(x => Results.Any(y => ((NameListModel)y).Name.StartsWith(x))).ToList());
+            UpdateChipsEvent?.Invoke(this, Helper.Alphabet.Where(x => Results.Any(y => y.Name.StartsWith(x))).ToList());
             SetData();
         }
 
@@ -197,7 +197,7 @@ namespace CatNameGenerator.Core.ViewModels
                 femaleNames = model.Female.Select(x => new NameListModel(messenger, x, Gender.Female, favorites.Any(y => y.Name == x && y.Gender == Gender.Female))).OrderBy(x => Helper.Alphabet.IndexOf(x.Name[0].ToString())).ToList();
 
                 SetData();
-                InitChipsEvent?.Invoke(this, Helper.Alphabet.Where(x => Results.Any(y => ((NameListModel)y).Name.StartsWith(x))).ToList());
+                InitChipsEvent?.Invoke(this, Helper.Alphabet.Where(x => Results.Any(y => y.Name.StartsWith(x))).ToList());
             });
         }
 

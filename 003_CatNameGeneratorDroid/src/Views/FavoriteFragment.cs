@@ -18,8 +18,8 @@ using System;
 
 namespace CatNameGenerator.Droid.Views
 {
-    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.tab_layout, ViewPagerResourceId = Resource.Id.view_pager, ActivityHostViewModelType = typeof(MainViewModel))]
-    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.tab_layout, ViewPagerResourceId = Resource.Id.view_pager, FragmentHostViewType = typeof(MainActivity))]
+    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.tab_layout, ViewPagerResourceId = Resource.Id.viewPager, ActivityHostViewModelType = typeof(MainViewModel))]
+    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.tab_layout, ViewPagerResourceId = Resource.Id.viewPager, FragmentHostViewType = typeof(MainActivity))]
     [Register("FavoriteFragment")]
     public class FavoriteFragment : BaseFragment<FavoriteViewModel>, IMenuProvider
     {

@@ -14,8 +14,8 @@ using System.Collections.Generic;
 
 namespace CatNameGenerator.Droid.Views
 {
-    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.tab_layout, ViewPagerResourceId = Resource.Id.view_pager, ActivityHostViewModelType = typeof(MainViewModel))]
-    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.tab_layout, ViewPagerResourceId = Resource.Id.view_pager, FragmentHostViewType = typeof(MainActivity))]
+    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.tab_layout, ViewPagerResourceId = Resource.Id.viewPager, ActivityHostViewModelType = typeof(MainViewModel))]
+    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.tab_layout, ViewPagerResourceId = Resource.Id.viewPager, FragmentHostViewType = typeof(MainActivity))]
     [Register("ListFragment")]
     public class ListFragment : BaseFragment<ListViewModel>, IMenuProvider
     {
