@@ -35,6 +35,7 @@ namespace StandIn
         public static Application Start(Assembly appAssembly)
         {
             MainThread = Thread.CurrentThread;
+            _otherBusyThreads = BusyThreads();
             Queue.Clear();
             Activities.Clear();
             LifecycleCallbacks.Clear();
@@ -59,6 +60,16 @@ namespace StandIn
 
         public static void Post(Action action) => Queue.Enqueue(action);
 
+        /// <summary>Thread-pool threads busy with work that is not the app's (a test runner's, say).</summary>
+        private static int _otherBusyThreads;
+
+        private static int BusyThreads()
+        {
+            ThreadPool.GetAvailableThreads(out var available, out _);
+            ThreadPool.GetMaxThreads(out var max, out _);
+            return max - available;
+        }
+
         public static void RunOnMain(Action action)
         {
             if (Thread.CurrentThread == MainThread)
@@ -68,8 +79,8 @@ namespace StandIn
         }
 
         /// <summary>Runs what the main thread has queued until the app is idle: nothing queued and no
-        /// thread-pool work running.</summary>
-        public static void WaitIdle(int timeoutMilliseconds = 10000)
+        /// more thread-pool threads busy than before the app started.</summary>
+        public static void WaitIdle(int timeoutMilliseconds = 5000)
         {
             var deadline = Environment.TickCount64 + timeoutMilliseconds;
             var quiet = 0;
@@ -82,10 +93,7 @@ namespace StandIn
                     continue;
                 }
                 Thread.Sleep(15);
-                ThreadPool.GetAvailableThreads(out var available, out _);
-                ThreadPool.GetMaxThreads(out var max, out _);
-                var busy = max - available - (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0);
-                quiet = busy > 0 || ThreadPool.PendingWorkItemCount > 0 || !Queue.IsEmpty ? 0 : quiet + 1;
+                quiet = BusyThreads() > _otherBusyThreads || ThreadPool.PendingWorkItemCount > 0 || !Queue.IsEmpty ? 0 : quiet + 1;
             }
         }
 

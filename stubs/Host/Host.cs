@@ -1,8 +1,10 @@
 // The host stand-in: does Android's part for the app (creates the [Application] class, calls
 // OnCreate, starts the MainLauncher activity), then takes the user's commands: touches, clicks,
 // bottom navigation, menus, chips, search, back, dialogs, snackbar, ads, network, foreground,
-// re-creation, and the part MvvmCross bindings play (do, set and show on the screen's view model).
+// re-creation, and the part MvvmCross bindings play (do, set and show on the screen's view model;
+// show takes a registered converter too, as in StringToInt(FavoriteIcon)).
 using System.Collections;
+using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
@@ -11,7 +13,9 @@ using AndroidX.Activity;
 using AndroidX.AppCompat.App;
 using AndroidX.AppCompat.Widget;
 using AndroidX.ViewPager.Widget;
+using MvvmCross;
 using MvvmCross.Commands;
+using MvvmCross.Converters;
 using MvvmCross.Platforms.Android.Views;
 using MvvmCross.Platforms.Android.Views.Fragments;
 
@@ -118,7 +122,10 @@ namespace StandIn
                     Set(argument);
                     break;
                 case "show":
-                    var value = Resolve(ViewModel, argument);
+                    var value = argument.EndsWith(')')
+                        ? Mvx.IoCProvider.Resolve<IMvxValueConverterLookup>().Find(argument.Split('(')[0])
+                            .Convert(Resolve(ViewModel, argument.Split('(', ')')[1]), typeof(object), null, CultureInfo.CurrentCulture)
+                        : Resolve(ViewModel, argument);
                     Device.Print($"{argument} = {(value is string || value is IEnumerable || value == null ? Format(value) : Describe(value))}");
                     break;
                 default:

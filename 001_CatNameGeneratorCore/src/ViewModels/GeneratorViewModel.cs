@@ -118,6 +118,7 @@ namespace CatNameGenerator.Core.ViewModels
             logger.LogTrace($"{TAG}.SetData");
 
             Result = SelectedGender == Gender.Male ? maleNames.First() : femaleNames.First();
+            FavoriteIcon = favorites.Any(x => x.Name == Result.Name && x.Gender == Result.Gender) ? "ic_heart_2" : "ic_heart_1";
 
             generatedNames.Add(Result);
             index = generatedNames.Count() - 1;
