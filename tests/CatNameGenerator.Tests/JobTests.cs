@@ -62,6 +62,8 @@ public class JobTests
     {
         using var app = AppRun.Main();
         var first = app.Show("Result.Name");
+        app.Run("touch back_button");
+        Assert.Equal(first, app.Show("Result.Name"));
 
         app.Run("touch draw_button");
         Assert.Contains(app.Show("Result.Name"), Names.Male);
