@@ -76,11 +76,9 @@ namespace Android.Gms.Ads
         public string AdUnitId { get; set; }
         public AdSize AdSize { get; set; }
         public AdListener AdListener { get; set; }
-        public AdRequest LastRequest { get; private set; }
 
         public void LoadAd(AdRequest request)
         {
-            LastRequest = request;
             var online = Device.Online;
             Device.Post(() =>
             {
@@ -179,9 +177,7 @@ namespace Com.Vungle.Warren
             OptedOut
         }
 
-        public static Consent ConsentStatus { get; private set; }
-
-        public static void UpdateConsentStatus(Consent status, string consentMessageVersion) => ConsentStatus = status;
+        public static void UpdateConsentStatus(Consent status, string consentMessageVersion) { }
     }
 }
 

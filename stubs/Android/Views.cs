@@ -155,7 +155,6 @@ namespace Android.Views
         string Title { get; }
         Drawable Icon { get; }
         View ActionView { get; }
-        bool IsChecked { get; }
         IMenuItem SetChecked(bool isChecked);
     }
 
@@ -183,13 +182,8 @@ namespace Android.Views
         public string Title { get; init; }
         public Drawable Icon { get; init; }
         public View ActionView { get; init; }
-        public bool IsChecked { get; private set; }
 
-        public IMenuItem SetChecked(bool isChecked)
-        {
-            IsChecked = isChecked;
-            return this;
-        }
+        public IMenuItem SetChecked(bool isChecked) => this;
     }
 
     public class MenuInflater

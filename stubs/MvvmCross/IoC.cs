@@ -1,4 +1,4 @@
-// Stand-in for MvvmCross's IoC: singletons, lazy types and constructor injection.
+// Stand-in for MvvmCross's IoC: singletons and constructor injection.
 using System.Reflection;
 using MvvmCross.IoC;
 
@@ -24,38 +24,31 @@ namespace MvvmCross.IoC
         object Resolve(Type type);
         bool CanResolve(Type type);
         void RegisterSingleton<T>(T instance) where T : class;
-        void RegisterType(Type from, Type to);
         object IoCConstruct(Type type);
     }
 
     public class MvxIoCProvider : IMvxIoCProvider
     {
-        private readonly Dictionary<Type, Func<object>> _factories = new();
+        private readonly Dictionary<Type, object> _singletons = new();
 
         public T Resolve<T>() where T : class => (T)Resolve(typeof(T));
 
         public object Resolve(Type type)
         {
-            Func<object> factory;
-            lock (_factories)
-                if (!_factories.TryGetValue(type, out factory))
-                    throw new InvalidOperationException($"Nothing is registered for {type.FullName}");
-            return factory();
+            lock (_singletons)
+                return _singletons.TryGetValue(type, out var instance)
+                    ? instance
+                    : throw new InvalidOperationException($"Nothing is registered for {type.FullName}");
         }
 
         public bool CanResolve(Type type)
         {
-            lock (_factories) return _factories.ContainsKey(type);
+            lock (_singletons) return _singletons.ContainsKey(type);
         }
 
         public void RegisterSingleton<T>(T instance) where T : class
         {
-            lock (_factories) _factories[typeof(T)] = () => instance;
-        }
-
-        public void RegisterType(Type from, Type to)
-        {
-            lock (_factories) _factories[from] = () => IoCConstruct(to);
+            lock (_singletons) _singletons[typeof(T)] = instance;
         }
 
         public object IoCConstruct(Type type)
