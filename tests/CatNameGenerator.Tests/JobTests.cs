@@ -156,6 +156,8 @@ public class JobTests
         Assert.Equal("[Tim, Zoe] (2)", app.Show("Favorites"));
 
         Assert.Contains("clipboard: Zoe", app.Run("do Favorites[1].CopyCommand"));
+        Assert.Contains("toast: Name has been added", app.Run("do AddCommand", "set Name Max", "do SaveCommand"));
+        Assert.Equal("[Max, Tim, Zoe] (3)", app.Show("Favorites"));
         app.Run("do AddCommand", "back");
         Assert.Equal("False", app.Show("IsAddOrEditPanelVisible"));
         Assert.Contains("screen: MainActivity", app.Run("screen"));

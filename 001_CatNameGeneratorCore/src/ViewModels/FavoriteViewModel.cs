@@ -232,6 +232,7 @@ namespace CatNameGenerator.Core.ViewModels
         {
             logger.LogTrace(TAG + ".AddCommand");
 
+            FavoriteItemToEdit = null;
             Name = string.Empty;
             IsAddOrEditPanelVisible = true;
         }));
