@@ -71,18 +71,18 @@ public class JobTests
 
         Assert.Contains("toast: Added to favorites", app.Run("touch favorite_button"));
         Assert.Equal("ic_heart_2", app.Show("FavoriteIcon"));
-        app.Run("nav fragment_list", $"chip {first[0]}");
+        Assert.Contains("toast: Deleted from favorites", app.Run("touch favorite_button"));
+        Assert.Equal("ic_heart_1", app.Show("FavoriteIcon"));
+
+        app.Run("touch favorite_button", "nav fragment_list", $"chip {first[0]}");
         Assert.Contains(first + "*", app.Show("Results"));
         app.Run("nav fragment_favorites");
         Assert.StartsWith($"[{first}]", app.Show("Favorites"));
 
-        app.Run("nav fragment_generator");
-        Assert.Contains("toast: Deleted from favorites", app.Run("touch favorite_button"));
-        Assert.Equal("ic_heart_1", app.Show("FavoriteIcon"));
-
-        app.Run("menu action_gender_female");
+        app.Run("nav fragment_generator", "menu action_gender_female");
         Assert.Equal("Female", app.Show("SelectedGender"));
         Assert.Contains(app.Show("Result.Name"), Names.Female);
+        Assert.Equal("ic_heart_1", app.Show("FavoriteIcon"));
         Assert.Contains("action_gender_male", app.Run("menu"));
     }
 
