@@ -256,11 +256,11 @@ namespace StandIn
         private static string Item(object value)
         {
             var type = value.GetType();
-            var name = (type.GetProperty("Name") ?? type.GetProperty("Title"))?.GetValue(value) as string;
-            if (name == null && type.GetMethod("ToString", Type.EmptyTypes).DeclaringType == typeof(object))
-                name = type.Name;
-            return string.IsNullOrEmpty(name ?? value.ToString()) ? type.Name
-                : (name ?? value.ToString()) + (type.GetProperty("IsFavorite")?.GetValue(value) is true || type.GetProperty("IsSelected")?.GetValue(value) is true ? "*" : "");
+            var name = (type.GetProperty("Name") ?? type.GetProperty("Title"))?.GetValue(value) as string ?? value.ToString();
+            if (string.IsNullOrEmpty(name) || name == type.FullName)
+                return type.Name;
+            var marked = type.GetProperty("IsFavorite")?.GetValue(value) is true || type.GetProperty("IsSelected")?.GetValue(value) is true;
+            return name + (marked ? "*" : "");
         }
 
         private static string Describe(object value)
