@@ -124,6 +124,11 @@ public class JobTests
         Assert.Contains("clipboard: Belle", app.Run("do Results[1].CopyCommand"));
         Assert.Contains("toast: Added to favorites", app.Run("do Results[1].FavoriteCommand"));
         Assert.Equal("[Bella, Belle*] (2)", app.Show("Results"));
+
+        app.Run("nav fragment_favorites", "do AddCommand", "set Name Cleo", "set SelectedGender Genders[1]", "do SaveCommand", "nav fragment_list", "chip B");
+        Assert.Contains("Cleo*", app.Show("Results"));
+        app.Run("chip B", "nav fragment_favorites", "do Favorites[0].DeleteCommand", "nav fragment_list", "chip B");
+        Assert.Contains("Cleo,", app.Show("Results"));
     }
 
     [Fact]

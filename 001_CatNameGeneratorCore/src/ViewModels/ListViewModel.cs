@@ -112,13 +112,13 @@ namespace CatNameGenerator.Core.ViewModels
                 if (baseModel != null)
                 {
                     baseModel?.SetIsFavorite(true);
-
-                    var model = message.Entity.Gender == Gender.Male ?
-                            maleNames.FirstOrDefault(x => x.Name == message.Entity.Name) :
-                            femaleNames.FirstOrDefault(x => x.Name == message.Entity.Name);
-
-                    model?.SetIsFavorite(true);
                 }
+
+                var model = message.Entity.Gender == Gender.Male ?
+                        maleNames.FirstOrDefault(x => x.Name == message.Entity.Name) :
+                        femaleNames.FirstOrDefault(x => x.Name == message.Entity.Name);
+
+                model?.SetIsFavorite(true);
             });
 
             removeFavoriteMessageToken = messenger.Subscribe<RemoveFavoriteMessage>(message =>
@@ -130,13 +130,13 @@ namespace CatNameGenerator.Core.ViewModels
                 if (baseModel != null)
                 {
                     baseModel?.SetIsFavorite(false);
-
-                    var model = message.Entity.Gender == Gender.Male ?
-                            maleNames.FirstOrDefault(x => x.Name == message.Entity.Name) :
-                            femaleNames.FirstOrDefault(x => x.Name == message.Entity.Name);
-
-                    model?.SetIsFavorite(false);
                 }
+
+                var model = message.Entity.Gender == Gender.Male ?
+                        maleNames.FirstOrDefault(x => x.Name == message.Entity.Name) :
+                        femaleNames.FirstOrDefault(x => x.Name == message.Entity.Name);
+
+                model?.SetIsFavorite(false);
             });
 
             InitData();
