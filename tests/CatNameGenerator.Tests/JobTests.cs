@@ -84,6 +84,12 @@ public class JobTests
         Assert.Contains(app.Show("Result.Name"), Names.Female);
         Assert.Equal("ic_heart_1", app.Show("FavoriteIcon"));
         Assert.Contains("action_gender_male", app.Run("menu"));
+
+        var name = app.Show("Result.Name");
+        app.Run("nav fragment_favorites", "do AddCommand", $"set Name {name}", "set SelectedGender Genders[0]", "do SaveCommand", "nav fragment_generator");
+        Assert.Contains("toast: Added to favorites", app.Run("touch favorite_button"));
+        app.Run("nav fragment_favorites");
+        Assert.StartsWith($"[{name}, {name},", app.Show("Favorites"));
     }
 
     [Fact]
@@ -166,6 +172,11 @@ public class JobTests
         app.Run("do AddCommand", "back");
         Assert.Equal("False", app.Show("IsAddOrEditPanelVisible"));
         Assert.Contains("screen: MainActivity", app.Run("screen"));
+
+        using var restarted = new AppRun(app.DataFolder, privacyConfirmed: true);
+        restarted.Run("ad close", "nav fragment_favorites", "do Favorites[0].EditCommand", "set Name Tam", "do SaveCommand");
+        Assert.Contains("snackbar: Deleted: Tam [Undo]", restarted.Run("do Favorites[0].DeleteCommand"));
+        Assert.Equal("[Tim, Zoe] (2)", restarted.Show("Favorites"));
     }
 
     [Fact]

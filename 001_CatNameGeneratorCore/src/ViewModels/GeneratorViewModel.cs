@@ -62,7 +62,7 @@ namespace CatNameGenerator.Core.ViewModels
             {
                 logger.LogTrace($"{TAG}.RemoveFavoriteMessage");
 
-                var model = favorites.FirstOrDefault(x => x.Name == message.Entity.Name && x.Gender == message.Entity.Gender);
+                var model = favorites.FirstOrDefault(x => x.Id == message.Entity.Id);
 
                 //Update UI
                 favorites.Remove(model);
@@ -100,12 +100,12 @@ namespace CatNameGenerator.Core.ViewModels
                 var localeData = JsonConvert.DeserializeObject<DataModel>(DataLoader.GetData(SettingsService.CountryCode));
 
                 maleNames = localeData.Male
-                         .Where(x => !favorites.Any(y => y.Name == x))
+                         .Where(x => !favorites.Any(y => y.Name == x && y.Gender == Gender.Male))
                          .OrderBy(x => Guid.NewGuid())
                          .Select(x => new NameModel(x, Gender.Male)).ToList();
 
                 femaleNames = localeData.Female
-                         .Where(x => !favorites.Any(y => y.Name == x))
+                         .Where(x => !favorites.Any(y => y.Name == x && y.Gender == Gender.Female))
                          .OrderBy(x => Guid.NewGuid())
                          .Select(x => new NameModel(x, Gender.Female)).ToList();
 
@@ -245,7 +245,7 @@ namespace CatNameGenerator.Core.ViewModels
                             try
                             {
                                 //Check if this name is in favorites or not
-                                var favorite = favorites.FirstOrDefault(x => x.Name == Result.Name);
+                                var favorite = favorites.FirstOrDefault(x => x.Name == Result.Name && x.Gender == Result.Gender);
 
                                 //Remove A Favorite
                                 if (favorite != null)
