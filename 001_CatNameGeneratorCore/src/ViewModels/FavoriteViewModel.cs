@@ -184,6 +184,7 @@ namespace CatNameGenerator.Core.ViewModels
                                              () =>
                                              {
                                                  sortOptions = defaultSortOptions;
+                                                 sortOptions.ForEach(x => x.IsSelected = x.Value == (int)SettingsService.SelectedSortType);
                                              });
         }
 
@@ -194,11 +195,11 @@ namespace CatNameGenerator.Core.ViewModels
             switch (SettingsService.SelectedSortType)
             {
                 case SortType.NameAsc:
-                    Favorites = new MvxObservableCollection<FavoriteModel>(favorites.OrderBy(x => Helper.Alphabet.IndexOf(x.Name[0].ToString())));
+                    Favorites = new MvxObservableCollection<FavoriteModel>(favorites.OrderBy(x => x.Name, StringComparer.CurrentCultureIgnoreCase));
                     return;
 
                 case SortType.NameDesc:
-                    Favorites = new MvxObservableCollection<FavoriteModel>(favorites.OrderByDescending(x => Helper.Alphabet.IndexOf(x.Name[0].ToString())));
+                    Favorites = new MvxObservableCollection<FavoriteModel>(favorites.OrderByDescending(x => x.Name, StringComparer.CurrentCultureIgnoreCase));
                     return;
 
                 case SortType.DateAsc:
@@ -308,6 +309,7 @@ namespace CatNameGenerator.Core.ViewModels
             catch (Exception ex)
             {
                 Log.LogError(ex.Message);
+                ShowToast(LanguageKey.Error);
             }
 
             loaderService.HideLoading();
