@@ -48,7 +48,10 @@ namespace CatNameGenerator.Droid.Common
 
         public void OnActivityDestroyed(Activity activity)
         {
-            currentActivity = null;
+            if (currentActivity == activity)
+            {
+                currentActivity = null;
+            }
         }
 
         public void OnActivityResumed(Activity activity)

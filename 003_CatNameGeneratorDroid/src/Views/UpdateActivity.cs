@@ -44,6 +44,7 @@ namespace CatNameGenerator.Droid.Views
             catch (System.Exception ex)
             {
                 Android.Util.Log.Error(TAG, ex.Message);
+                Conitinue();
             }
         }
 
