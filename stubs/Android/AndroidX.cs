@@ -13,11 +13,7 @@ namespace AndroidX.Activity
     {
         public List<IMenuProvider> MenuProviders { get; } = new();
 
-        public void AddMenuProvider(IMenuProvider provider)
-        {
-            if (!MenuProviders.Contains(provider))
-                MenuProviders.Add(provider);
-        }
+        public void AddMenuProvider(IMenuProvider provider) => MenuProviders.Add(provider);
 
         public void RemoveMenuProvider(IMenuProvider provider) => MenuProviders.Remove(provider);
     }

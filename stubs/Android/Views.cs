@@ -407,6 +407,11 @@ namespace Android.Graphics
 
         public int Argb { get; }
 
+        public static bool operator ==(Color left, Color right) => left.Argb == right.Argb;
+        public static bool operator !=(Color left, Color right) => left.Argb != right.Argb;
+        public override bool Equals(object obj) => obj is Color other && other == this;
+        public override int GetHashCode() => Argb;
+
         public static Color White => new(unchecked((int)0xFFFFFFFF));
         public static Color Red => new(unchecked((int)0xFFFF0000));
         public static Color LightPink => new(unchecked((int)0xFFFFB6C1));

@@ -113,7 +113,7 @@ public class PlatformTests
         Assert.Equal(MvxVisibility.Collapsed, converters.Find("Visibility").Convert(false, null, null, null));
         Assert.Equal(MvxVisibility.Hidden, converters.Find("Visibility").Convert(false, null, "hidden", null));
         Assert.Equal(MvxVisibility.Visible, converters.Find("Visibility").Convert(true, null, "hidden", null));
-        Assert.Equal(MvxVisibility.Collapsed, converters.Find("Visibility").Convert(true, null, "gone", null));
+        Assert.Equal(MvxVisibility.Visible, converters.Find("Visibility").Convert(true, null, "gone", null));
         Assert.Equal(Resource.Drawable.ic_heart_1.ToString(), app.Show("StringToInt(FavoriteIcon)"));
         Assert.Equal(0, converters.Find("StringToInt").Convert("ic_unknown", null, null, null));
     }

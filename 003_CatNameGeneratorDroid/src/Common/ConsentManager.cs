@@ -91,10 +91,7 @@ namespace CatNameGenerator.Droid.Common
 
             var consentStatus = UserMessagingPlatform.GetConsentInformation(_context).ConsentStatus;
 
-            if (
-                consentStatus == ConsentInformation.ConsentStatusRequired ||
-                consentStatus == ConsentInformation.ConsentStatusObtained
-            )
+            if (consentStatus == ConsentInformation.ConsentStatusObtained)
             {
                 SettingsService.Npa = "0";
             }
@@ -103,7 +100,7 @@ namespace CatNameGenerator.Droid.Common
                 SettingsService.Npa = "1";
             }
 
-            SettingsService.IsConsentGranted = true;
+            SettingsService.IsConsentGranted = consentStatus != ConsentInformation.ConsentStatusRequired;
         }
     }
 }

@@ -19,7 +19,7 @@ namespace CatNameGenerator.Droid.Converters
             }
             else
             {
-                return MvxVisibility.Collapsed;
+                return !value ? MvxVisibility.Collapsed : MvxVisibility.Visible;
             }
         }
     }

@@ -116,7 +116,7 @@ namespace CatNameGenerator.Droid.Services
 			}
 			catch (ActivityNotFoundException ex)
 			{
-				_logger.LogError(TAG, ex.Message);
+				_logger.LogError(ex, "");
 				Toast.MakeText(this.Context, this.Context.GetString(Resource.String.product_dialog_no_email), ToastLength.Short).Show();
 			}
 		}

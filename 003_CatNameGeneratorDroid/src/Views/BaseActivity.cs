@@ -85,8 +85,9 @@ namespace CatNameGenerator.Droid.Views
                 {
                     SetSupportActionBar(toolBar);
                     SupportActionBar.SetDisplayHomeAsUpEnabled(isArrowVisible);
-                    AndroidHelper.SetColorFilter(toolBar.NavigationIcon, Android.Graphics.Color.White);
-                    AndroidHelper.SetColorFilter(toolBar.OverflowIcon, Android.Graphics.Color.White);
+                    var iconColor = color == default ? Android.Graphics.Color.White : color;
+                    AndroidHelper.SetColorFilter(toolBar.NavigationIcon, iconColor);
+                    AndroidHelper.SetColorFilter(toolBar.OverflowIcon, iconColor);
                     SupportActionBar.SetDisplayShowTitleEnabled(false);
                     toolBar.Title = title;
                 }

@@ -42,7 +42,10 @@ namespace CatNameGenerator.Droid.Views
             drawImageView.Touch += DrawImageView_Click;
             favoriteImageView.Touch += FavoriteImageView_Click;
 
-            RequireActivity().AddMenuProvider(this);
+            if (UserVisibleHint)
+            {
+                RequireActivity().AddMenuProvider(this);
+            }
 
             return view;
         }
@@ -64,6 +67,7 @@ namespace CatNameGenerator.Droid.Views
 
             ViewModel.ShowAdEvent -= ShowAdEvent_Handler;
             ViewModel.LoadAdsEvent -= LoadAdsEvent_Handler;
+            RequireActivity().RemoveMenuProvider(this);
 
             base.OnDestroyView();
         }
