@@ -45,7 +45,7 @@ public class FavoriteModel : MvxViewModel
 
     private IMvxCommand _copyCommand;
     private readonly IMvxMessenger _messenger;
-    private IMvxCommand _nextCommand;
+    private IMvxCommand _deleteCommand;
     private IMvxCommand _editCommand;
 
     /// <summary>
@@ -57,7 +57,7 @@ public class FavoriteModel : MvxViewModel
         _messenger.Publish(new CopyNameMessage(this));
     });
 
-    public IMvxCommand DeleteCommand => _nextCommand ??= new MvxCommand(() =>
+    public IMvxCommand DeleteCommand => _deleteCommand ??= new MvxCommand(() =>
     {
         // Sends the wrapped entity with IsRemoveFromFavorite set to true.
         _messenger.Publish(new RemoveFavoriteMessage(this, Entity, true));

@@ -95,7 +95,7 @@ namespace CatNameGenerator.Core.ViewModels
             {
                 logger.LogTrace(TAG + ".RemoveFavoriteMessage");
 
-                var deleteTask = false;
+                var isDeleted = false;
                 var model = allFavorites.FirstOrDefault(x => x.Entity.Id == message.Entity.Id);
                 allFavorites.Remove(model);
                 Favorites.Remove(model);
@@ -103,10 +103,10 @@ namespace CatNameGenerator.Core.ViewModels
 
                 if (message.IsRemoveFromFavorite)
                 {
-                    deleteTask = await _favoriteRepository.Delete(model.Entity.Id);
+                    isDeleted = await _favoriteRepository.Delete(model.Entity.Id);
                 }
 
-                if (deleteTask)
+                if (isDeleted)
                 {
                     deletedFavorite = model;
                     DeletedFavoriteEvent?.Invoke(this, model.Name);

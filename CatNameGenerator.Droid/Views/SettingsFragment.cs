@@ -18,10 +18,10 @@ namespace CatNameGenerator.Droid.Views
 
         public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
         {
-            var engine = base.OnCreateView(inflater, container, savedInstanceState);
+            var view = base.OnCreateView(inflater, container, savedInstanceState);
             OptimizeRecyclerView(recyclerView);
             Instance = this;
-            return engine;
+            return view;
         }
     }
 }

@@ -23,7 +23,7 @@ namespace CatNameGenerator.Droid.Views
 
             if (requestCode == 1155)
             {
-                Conitinue();
+                Continue();
             }
 
         }
@@ -44,7 +44,7 @@ namespace CatNameGenerator.Droid.Views
             catch (System.Exception ex)
             {
                 Android.Util.Log.Error(TAG, ex.Message);
-                Conitinue();
+                Continue();
             }
         }
 
@@ -68,9 +68,9 @@ namespace CatNameGenerator.Droid.Views
             ViewModel.logger.LogTrace(TAG + ".OnAdFailedToLoadEvent_Handler");
             ViewModel.Continue();
         }
-        private void Conitinue()
+        private void Continue()
         {
-            ViewModel.logger.LogTrace(TAG + ".Conitinue");
+            ViewModel.logger.LogTrace(TAG + ".Continue");
             if (!MainApplication.AppOpenAdManager.FetchAdUpdateView(OnAdLoadedEvent, OnAdFailedToLoadEvent))
             {
 
@@ -107,7 +107,7 @@ namespace CatNameGenerator.Droid.Views
                 }
                 else
                 {
-                    Conitinue();
+                    Continue();
                 }
 
 
@@ -117,7 +117,7 @@ namespace CatNameGenerator.Droid.Views
         {
             ViewModel.logger.LogTrace(TAG + ".OnFailure", ex);
             ViewModel.logger.LogError(ex, "");
-            Conitinue();
+            Continue();
         }
     }
 }
