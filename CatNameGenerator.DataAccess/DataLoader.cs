@@ -9,17 +9,13 @@ public class DataLoader
     {
         try
         {
-            var text = string.Empty;
-
             var assembly = typeof(DataLoader).GetTypeInfo().Assembly;
             var path = $"CatNameGenerator.DataAccess.Json.{filename}.json";
 
             using (var stream = new StreamReader(assembly.GetManifestResourceStream(path)))
             {
-                text = stream.ReadToEnd();
+                return stream.ReadToEnd();
             }
-
-            return text;
         }
         catch
         {

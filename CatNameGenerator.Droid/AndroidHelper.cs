@@ -35,13 +35,9 @@ namespace CatNameGenerator.Droid
 			if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
 			{
 				drawable?.SetColorFilter(new BlendModeColorFilter(color, BlendMode.SrcAtop));
-
-				drawable?.SetColorFilter(new BlendModeColorFilter(color, BlendMode.SrcAtop));
 			}
 			else
 			{
-				drawable?.SetColorFilter(color, PorterDuff.Mode.SrcAtop);
-
 				drawable?.SetColorFilter(color, PorterDuff.Mode.SrcAtop);
 			}
 		}

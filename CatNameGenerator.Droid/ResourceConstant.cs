@@ -1,6 +1,6 @@
 // The resource ids that the Android build makes from Resources/ (and, for snackbar_text and
-// MaterialAlertDialog.Material3, from the Material library); tab_layout keeps the value that
-// SettingsFragment names as a number.
+// MaterialAlertDialog.Material3, from the Material library); tab_layout keeps the value
+// 2131362405 (0x7F0A0265) that the app gave it.
 namespace _Microsoft.Android.Resource.Designer
 {
 	public class ResourceConstant

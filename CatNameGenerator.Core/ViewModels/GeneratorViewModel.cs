@@ -43,10 +43,10 @@ namespace CatNameGenerator.Core.ViewModels
             {
                 logger.LogTrace($"{TAG}.AddFavoriteMessage");
 
-                var model = new FavoriteModel(messenger, message.Entity);
+                var model = message.Entity;
 
                 //Update UI
-                favorites.Add(model.Entity);
+                favorites.Add(model);
 
                 if (model.Gender == Gender.Male)
                     maleNames.Remove(maleNames.FirstOrDefault(x => x.Name == model.Name && x.Gender == model.Gender));

@@ -94,13 +94,11 @@ namespace CatNameGenerator.Core.ViewModels
                 logger.LogTrace(TAG + ".CopyNameMessage");
                 if (message.Sender is NameListModel model)
                 {
-                    var result = helperService.CopyText(model.Name);
-                    if (result)
+                    if (helperService.CopyText(model.Name))
                     {
                         ShowToast(LanguageKey.NameCopiedToClipboard);
                     }
                 }
-                return;
             }, MvxReference.Strong);
 
             addFavoriteMessageToken = messenger.Subscribe<AddFavoriteMessage>(message =>
@@ -109,10 +107,7 @@ namespace CatNameGenerator.Core.ViewModels
                 favorites.Add(message.Entity);
 
                 var baseModel = Results.FirstOrDefault(x => x.Name == message.Entity.Name && x.Gender == message.Entity.Gender) as NameListModel;
-                if (baseModel != null)
-                {
-                    baseModel?.SetIsFavorite(true);
-                }
+                baseModel?.SetIsFavorite(true);
 
                 var model = message.Entity.Gender == Gender.Male ?
                         maleNames.FirstOrDefault(x => x.Name == message.Entity.Name) :
@@ -127,10 +122,7 @@ namespace CatNameGenerator.Core.ViewModels
                 favorites.Remove(message.Entity);
 
                 var baseModel = Results.FirstOrDefault(x => x.Name == message.Entity.Name && x.Gender == message.Entity.Gender) as NameListModel;
-                if (baseModel != null)
-                {
-                    baseModel?.SetIsFavorite(false);
-                }
+                baseModel?.SetIsFavorite(false);
 
                 var model = message.Entity.Gender == Gender.Male ?
                         maleNames.FirstOrDefault(x => x.Name == message.Entity.Name) :

@@ -27,7 +27,6 @@ namespace CatNameGenerator.Core.ViewModels
         {
             logger.LogTrace(TAG + ".ShowPrivacyPolicyCommand");
             await NavigationService.Navigate<BrowserViewModel>();
-            return;
         }));
 
         public IMvxAsyncCommand ContinueCommand => _continueCommand ?? (_continueCommand = new MvxAsyncCommand(async () =>
@@ -42,7 +41,6 @@ namespace CatNameGenerator.Core.ViewModels
 
             SettingsService.IsPrivacyConfirmed = true;
             await NavigationService.Navigate<MainViewModel>(Constants.ClearBackStackBundle);
-            return;
         }));
 
         public bool IsPrivacyPolicyConfirmed

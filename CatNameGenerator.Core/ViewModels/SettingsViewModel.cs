@@ -39,7 +39,6 @@ namespace CatNameGenerator.Core.ViewModels
                     helperService.SendMail("support@mail.example", "CAT NAME GENERATOR");
                     break;
             }
-            return;
         }));
 
         #endregion

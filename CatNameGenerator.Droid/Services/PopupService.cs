@@ -62,7 +62,7 @@ namespace CatNameGenerator.Droid.Services
                            secondButtonAction.Invoke();
                        });
                    }
-                   AlertDialog alertDialog = (AlertDialog) builder.Create();
+                   AlertDialog alertDialog = builder.Create();
                    alertDialog.SetOnShowListener(new OnShowListener(alertDialog, _logger));
                    alertDialog.Show();
                }
@@ -131,7 +131,7 @@ namespace CatNameGenerator.Droid.Services
                     var list = filters.Select(x => GetHtmlText(x.Name)).ToArray();
                     var checkedList = filters.Select(x => x.IsChecked).ToArray();
 
-                    AlertDialog alertDialog = (AlertDialog)builder
+                    AlertDialog alertDialog = builder
                          .SetMultiChoiceItems(list, checkedList, (s, e) =>
                          {
                              var item = filters.ElementAt(e.Which);
@@ -169,7 +169,7 @@ namespace CatNameGenerator.Droid.Services
 
                     var list = items.Select(x => GetHtmlText(x.Name)).ToArray();
 
-                    AlertDialog alertDialog = (AlertDialog)builder.SetSingleChoiceItems(list, items.FindIndex(x => x.IsSelected), (s, e) =>
+                    AlertDialog alertDialog = builder.SetSingleChoiceItems(list, items.FindIndex(x => x.IsSelected), (s, e) =>
                          {
                              for (int i = 0; i < items.Count; i++)
                              {
@@ -202,7 +202,7 @@ namespace CatNameGenerator.Droid.Services
         private Android.Text.ISpanned GetHtmlText(string text)
         {
             _logger.LogTrace($"{TAG}.GetHtmlText");
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 24)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.N)
             {
                 return Android.Text.Html.FromHtml($"<font color='#ffffff'>{text}</font>", Android.Text.FromHtmlOptions.ModeLegacy);
             }

@@ -58,7 +58,7 @@ namespace CatNameGenerator.Droid.Views
         protected void UpdateMenuItemColor(IMenuItem menuItem, Android.Graphics.Color color)
         {
             BaseViewModel.logger.LogTrace($"{TAG}.{nameof(UpdateMenuItemColor)}");
-            if ((int)global::Android.OS.Build.VERSION.SdkInt >= 29)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
             {
                 menuItem?.Icon.SetColorFilter(new Android.Graphics.BlendModeColorFilter(color, Android.Graphics.BlendMode.SrcAtop));
             }

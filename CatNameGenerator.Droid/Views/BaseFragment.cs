@@ -46,7 +46,7 @@ namespace CatNameGenerator.Droid.Views
             var chip = (Chip)LayoutInflater.Inflate(Resource.Layout.cell_chip_item, null, false);
             chip.Text = text;
             chip.Tag = tag;
-            chip.CheckedChange += Chip_CheckedChange; ;
+            chip.CheckedChange += Chip_CheckedChange;
             return chip;
         }
 
